@@ -147,15 +147,15 @@ internal static class PInvoke
     }
 
     /// <summary>
-    /// The returned handle owns the module and so calls FreeLibrary on release, even though
-    /// GetModuleHandle does not add a load reference.
+    /// The returned handle does not own the module, since GetModuleHandle adds no load reference,
+    /// so releasing it never calls FreeLibrary.
     /// </summary>
     [global::System.Runtime.Versioning.SupportedOSPlatform("windows5.1.2600")]
     internal static unsafe FreeLibrarySafeHandle GetModuleHandle(string lpModuleName)
     {
         fixed (char* pLpModuleName = lpModuleName)
         {
-            return new FreeLibrarySafeHandle((nint)GetModuleHandle(pLpModuleName), true);
+            return new FreeLibrarySafeHandle((nint)GetModuleHandle(pLpModuleName), false);
         }
     }
 
