@@ -28,7 +28,7 @@ public class Kernel32Tests
         {
             File.WriteAllText(Path.Combine(folder, "a.txt"), "abc");
             using (var big = File.Create(Path.Combine(folder, "B.TXT")))
-                big.SetLength((5L << 32) + 7);
+                big.SetLength((1L << 32) + 7);
             File.WriteAllText(Path.Combine(folder, "c.log"), "");
             Directory.CreateDirectory(Path.Combine(folder, "d.txt"));
 
@@ -44,7 +44,7 @@ public class Kernel32Tests
 
             Assert.Equal(["B.TXT", "a.txt", "d.txt"], found.Keys.Order(StringComparer.Ordinal));
             Assert.Equal(3u, found["a.txt"].nFileSizeLow);
-            Assert.Equal((5u, 7u), (found["B.TXT"].nFileSizeHigh, found["B.TXT"].nFileSizeLow));
+            Assert.Equal((1u, 7u), (found["B.TXT"].nFileSizeHigh, found["B.TXT"].nFileSizeLow));
             Assert.Equal(0x10u, found["d.txt"].dwFileAttributes & 0x10);
             Assert.Equal(0u, found["a.txt"].dwFileAttributes & 0x10);
             Assert.Equal(File.GetLastWriteTimeUtc(Path.Combine(folder, "a.txt")).ToFileTimeUtc(), Ticks(found["a.txt"].ftLastWriteTime));
