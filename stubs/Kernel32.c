@@ -121,11 +121,12 @@ static int next(SEARCH *f, WIN32_FIND_DATAW *data)
         data->dwFileAttributes = FILE_ATTRIBUTE_NORMAL;
         snprintf(path, sizeof path, "%s/%s", f->folder, e->d_name);
         if (stat(path, &st) == 0) {
-            uint64_t size = S_ISDIR(st.st_mode) ? 0 : (uint64_t)st.st_size;
             if (S_ISDIR(st.st_mode))
                 data->dwFileAttributes = FILE_ATTRIBUTE_DIRECTORY;
-            data->nFileSizeHigh = (DWORD)(size >> 32);
-            data->nFileSizeLow = (DWORD)size;
+            else {
+                data->nFileSizeHigh = (DWORD)((uint64_t)st.st_size >> 32);
+                data->nFileSizeLow = (DWORD)st.st_size;
+            }
             data->ftLastAccessTime = filetime(st.st_atim);
             data->ftLastWriteTime = filetime(st.st_mtim);
         }
