@@ -142,7 +142,7 @@ internal static class PInvoke
         // invalid, so callers must check IsInvalid.
         fixed (char* pLpLibFileName = lpLibFileName)
         {
-            return new FreeLibrarySafeHandle((nint)LoadLibrary(pLpLibFileName), true);
+            return new FreeLibrarySafeHandle(LoadLibrary(pLpLibFileName), true);
         }
     }
 
@@ -155,7 +155,7 @@ internal static class PInvoke
     {
         fixed (char* pLpModuleName = lpModuleName)
         {
-            return new FreeLibrarySafeHandle((nint)GetModuleHandle(pLpModuleName), false);
+            return new FreeLibrarySafeHandle(GetModuleHandle(pLpModuleName), false);
         }
     }
 
@@ -169,7 +169,7 @@ internal static class PInvoke
         fixed (WIN32_FIND_DATAW* pLpFindFileData = &lpFindFileData)
         {
             fixed (char* pLpFileName = lpFileName)
-                return new FindCloseSafeHandle((nint)FindFirstFile(pLpFileName, pLpFindFileData), true);
+                return new FindCloseSafeHandle(FindFirstFile(pLpFileName, pLpFindFileData), true);
         }
     }
 
