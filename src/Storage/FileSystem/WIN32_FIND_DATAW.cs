@@ -443,7 +443,7 @@ internal struct WIN32_FIND_DATAW
             var length = span.IndexOf('\0');
             if (length == -1)
             {
-                // If there no null terminator found use the full length.
+                // If there is no null terminator, use the full length.
                 length = span.Length;
             }
 
@@ -587,7 +587,7 @@ internal struct WIN32_FIND_DATAW
             var length = span.IndexOf('\0');
             if (length == -1)
             {
-                // If there no null terminator found use the full length.
+                // If there is no null terminator, use the full length.
                 length = span.Length;
             }
 
